@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class DayAndNight: MonoBehaviour{
+
+    float DayFrequency;
+    float DayLength = 360;
+    float exposure;
+    float defaultExposure = 0.8f;
+	void Start () {
+        // Cosine of time times pi over 360 gives a full day and night cycle every 720 seconds.
+        DayFrequency = Mathf.PI / DayLength;
+    }
+    void Update()
+    {
+        float sway = Mathf.Cos(Time.time * 0.1f);
+        // Exposure swings between 0.5 and 1.1 around 0.8.
+        exposure = defaultExposure + Mathf.Cos(Time.time * DayFrequency) * 0.3f;
+        RenderSettings.skybox.SetFloat("_Exposure", exposure);
+        RenderSettings.ambientIntensity = exposure;
+    }
+}

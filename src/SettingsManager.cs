@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SettingsManager : MonoBehaviour {
+    static SettingsManager instance;
+
+    public static SettingsManager Instance {
+        get {
+            // When no manager exists in the scene, a new object is created; its sliders are then
+            // unset, and Awake reads them.
+            if (instance == null) {
+                instance = FindObjectOfType<SettingsManager>();
+
+                if (instance == null) {
+                    instance = new GameObject("SettingsManager", typeof (SettingsManager)).GetComponent<SettingsManager>();
+				}
+			}
+
+            return instance;
+		}
+	}
+
+    [Header("GUI")]
+    public Slider soundSlider;
+    public Slider musicSlider;
+
+    [Header("Sounds")]
+    public AudioSource[] soundEffects;
+    public AudioSource music;
+
+    public float soundVolume = 1f;
+    public float musicVolume = 1f;
+
+    void Awake()
+    {
+        LoadPlayerPrefs();
+    }
+
+	void Update ()
+	{
+	    // Sliders are the source of truth, and their values are written to prefs every frame.
+	    soundVolume = soundSlider.value;
+	    musicVolume = musicSlider.value;
+
+	    PlayerPrefs.SetFloat("soundVolume", soundVolume);
+	    PlayerPrefs.SetFloat("musicVolume", musicVolume);
+	}
+
+    void LoadPlayerPrefs()
+    {
+        // Both volumes default to 1 when no pref is saved.
+        soundVolume = PlayerPrefs.GetFloat("soundVolume", 1f);
+        musicVolume = PlayerPrefs.GetFloat("musicVolume", 1f);
+
+        soundSlider.value = soundVolume;
+        musicSlider.value = musicVolume;
+
+        
+    }
+}
