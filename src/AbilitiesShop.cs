@@ -1,4 +1,6 @@
 using UnityEngine;
+using Deadline;
+using Deadline.Shop;
 
 /// <summary>
 /// Per-skin ability levels and purchases, stored in PlayerPrefs under keys made from the ability

@@ -8,6 +8,6 @@ public class CatInstanieter : MonoBehaviour {
     /// Takes no collider argument, so the entering object is never inspected.
     /// </summary>
     void OnTriggerEnter () {
-    
+        Instantiate(cat, transform.position, Quaternion.identity);
     }
 }

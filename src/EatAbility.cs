@@ -51,17 +51,19 @@ public class EatAbility : ActiveAbility {
                 Destroy(food);
                 food = null;
                 animal.animator.SetTrigger("eat");
+                // Eating counts for the Eat task once it has happened at three different feeders.
+                Eated[feaderNumber] = true;
+                int count = 0;
                 foreach (bool b in Eated)
                 {
-                    int count = 0;
                     if (b)
                     {
                         count++;
                     }
-                    if (count >= 3)
-                    {
-                        Mission.Progress(TaskType.Eat, 1);
-                    }
+                }
+                if (count >= 3)
+                {
+                    Mission.Progress(TaskType.Eat, 1);
                 }
             }
 

@@ -96,6 +96,7 @@ public class Lander:PassiveAbility
 			stayTime += Time.deltaTime;
 			if(stayTime > catSummonTime)
 			{
+				SpawnCat();
 			}
 		}
 		// Each object is added once, so the exit loop removes at most one entry.

@@ -87,11 +87,9 @@ public class Mission : MonoBehaviour {
 
         PlayerPrefs.SetInt("Mission_" + name + "_progress", currentTask);
 
-        // Once the list runs out, one more task is generated; Activate is not called on that new
-        // task here.
+        // Once the list runs out, one more task is generated before it is activated.
         if (currentTask >= tasks.Count)
             Generate();
-        else
-            tasks[currentTask].Activate();
+        tasks[currentTask].Activate();
     }
 }

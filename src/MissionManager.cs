@@ -79,6 +79,7 @@ public class MissionManager : MonoBehaviour {
 
         missionName.text = _missionName;
         pauseMissionName.text = _missionName;
+        anountKilledText.text = _progress;
 
         // Stops any running fade first, so a new update shows at full white instead of being faded
         // by an older coroutine.
@@ -101,7 +102,7 @@ public class MissionManager : MonoBehaviour {
         // lowered.
         for (float t = Time.realtimeSinceStartup; t + 1f > Time.realtimeSinceStartup; )
         {
-            color.a = t + 1f - 1.5f * Time.realtimeSinceStartup;
+            color.a = t + 1f - Time.realtimeSinceStartup;
             missionName.color = color;
             yield return 0;
         }

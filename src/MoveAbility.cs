@@ -19,6 +19,7 @@ public class MoveAbility : PassiveAbility {
 	private float glideTime = 0;
 	private Rigidbody rb;
 	public bool forward;
+	public float delay;
 	private Endurance endurance;
 	private FlyAbility flyAbility;
 	

@@ -44,6 +44,12 @@ public class SettingsManager : MonoBehaviour {
 
 	    PlayerPrefs.SetFloat("soundVolume", soundVolume);
 	    PlayerPrefs.SetFloat("musicVolume", musicVolume);
+
+	    foreach (AudioSource soundEffect in soundEffects)
+	    {
+	        soundEffect.volume = soundVolume;
+	    }
+	    music.volume = musicVolume;
 	}
 
     void LoadPlayerPrefs()

@@ -17,9 +17,9 @@ public class SkinsShop : MonoBehaviour
 
 	public CustomizeAbillity customize;
 	
-	public SkinShopItem templateSkin;
+	public Deadline.Shop.SkinShopItem templateSkin;
 
-	public SkinShopItem[] skinsItems;
+	public Deadline.Shop.SkinShopItem[] skinsItems;
 
 	public int selectedSkin;
 
@@ -34,11 +34,11 @@ public class SkinsShop : MonoBehaviour
 		Transform parent = templateSkin.transform.parent;
 		templateSkin.skin = skins[0];
 		templateSkin.price = customize.customizable[0].price;
-		skinsItems = new SkinShopItem[customize.customizable.Length];
+		skinsItems = new Deadline.Shop.SkinShopItem[customize.customizable.Length];
 		skinsItems[0] = templateSkin;
 		for (int i = 1; i < customize.customizable.Length; i++ ) {
 			Customizable c = customize.customizable[i];
-			skinsItems[i] = (SkinShopItem)Instantiate(templateSkin);
+			skinsItems[i] = (Deadline.Shop.SkinShopItem)Instantiate(templateSkin);
 			// Passing false keeps the clone's local layout under the shared parent.
 			skinsItems[i].transform.SetParent(parent, false);
 			skinsItems[i].transform.localScale = templateSkin.transform.localScale;
@@ -84,7 +84,7 @@ public class SkinsShop : MonoBehaviour
 			}
         }
         // All labels reset first, so only the clicked item reads "Selected".
-        foreach (SkinShopItem skinsItem in skinsItems)
+        foreach (Deadline.Shop.SkinShopItem skinsItem in skinsItems)
         {
             skinsItem.stateText.text = "Select";
         }

@@ -32,6 +32,7 @@ public class SleepAbility : ActiveAbility {
 
 	public override bool CheckItem (GameObject item) {
 		if (item.CompareTag ("Home")) {
+			home = item;
 			AddActivator (home);
 			return true;
 		}

@@ -12,8 +12,13 @@ namespace LANRIDOR
 
         void GetCurrentDay()
         {
-            // Always zero, so the first day image is always the one shown.
-            currentDay = 0;
+            // Days since the first play, kept as a date, wrap over the day images.
+            if (!PlayerPrefs.HasKey("firstPlayDate"))
+            {
+                PlayerPrefs.SetString("firstPlayDate", System.DateTime.Today.ToString("yyyy-MM-dd"));
+            }
+            System.DateTime firstPlay = System.DateTime.ParseExact(PlayerPrefs.GetString("firstPlayDate"), "yyyy-MM-dd", null);
+            currentDay = (System.DateTime.Today - firstPlay).Days % dayImages.Length;
         }
 
         void Start()

@@ -128,11 +128,12 @@ namespace LANRIDOR
 		   PlayerPrefs.SetInt("levelMax", LevelMax);
 
                    if (!PlayerPrefs.HasKey("sound")) {
-			       PlayerPrefs.SetInt("sound", 1); // 1 - звук включен
+			       PlayerPrefs.SetFloat("sound", 1); // 1 - звук включен
                     }
                    if (!PlayerPrefs.HasKey("scores")) {
                             PlayerPrefs.SetInt("scores", 0);
                    }
+                   scores = PlayerPrefs.GetInt("scores");
                    if (!PlayerPrefs.HasKey("levelCurrent")) {
                             PlayerPrefs.SetInt("levelCurrent", 0);
                    }
@@ -224,8 +225,6 @@ namespace LANRIDOR
             			PlayerPrefs.SetInt("soundOnOff", 1);
            			boolSound = true;
             			imageSoundButton.sprite = soundEnabled;
-				// The "sound" key is set as an int by PlayerPrefsLoad but read here as a float, so
-				// a fresh install reads the float default of 0.
 				soundSlider.value = PlayerPrefs.GetFloat("sound");
        			} else {
 	  			// Выключить звук

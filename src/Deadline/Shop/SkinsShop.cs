@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Deadline.Utility;
-using Deadline.Gui;
 
 namespace Deadline.Shop
 {

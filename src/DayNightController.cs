@@ -1,6 +1,16 @@
 using UnityEngine;
 
-public class DayAndNight: MonoBehaviour{
+public class DayNightController: MonoBehaviour{
+    static DayNightController instance;
+
+    public static DayNightController Instance {
+        get {
+            if (instance == null) instance = FindObjectOfType<DayNightController>();
+            return instance;
+        }
+    }
+
+    public bool isNigth;
 
     float DayFrequency;
     float DayLength = 360;
@@ -17,5 +27,6 @@ public class DayAndNight: MonoBehaviour{
         exposure = defaultExposure + Mathf.Cos(Time.time * DayFrequency) * 0.3f;
         RenderSettings.skybox.SetFloat("_Exposure", exposure);
         RenderSettings.ambientIntensity = exposure;
+        isNigth = exposure < defaultExposure;
     }
 }

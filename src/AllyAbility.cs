@@ -1,0 +1,4 @@
+public class AllyAbility : PassiveAbility
+{
+	public bool isAlly;
+}

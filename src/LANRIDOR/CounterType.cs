@@ -1,0 +1,9 @@
+namespace LANRIDOR
+{
+    public enum CounterType
+    {
+        Score,
+        Crystals,
+        Xp
+    }
+}

@@ -1,0 +1,11 @@
+public enum TaskType
+{
+	None,
+	KillABird,
+	flyFromEale,
+	Eat,
+	PoopHuman,
+	PoopDog,
+	BuildNest,
+	FeedChild
+}
