@@ -33,6 +33,7 @@ namespace Play
             fly.sprintButton = sprintButton.gameObject;
             var sprint = Ability<SprintAbility>("Sprint", player);
             sprint.perLevelSpeedMultipliers = new[] { 2f, 2.5f, 3f };
+            sprint.disableAbilityItself = false;
             sprint.button = sprintButton;
             sprint.trails = new[] { Go("Trail1", player, false), Go("Trail2", player, false) };
             Hold(sprintButton.gameObject, sprint, "Enable", "Disable");
