@@ -55,7 +55,7 @@ namespace UnityEngine
         {
             if (!scenes.TryGetValue(index, out var s)) throw new ArgumentException("No scene with build index " + index);
             pending = -1;
-            foreach (GameObject g in roots.ToArray()) if (!g.kept) DestroyNow(g);
+            DestroyNow(roots.Where(g => !g.kept).ToArray());
             scene = new Scene(index, s.name);
             hold++;
             try { s.build(); } finally { hold--; }
@@ -224,18 +224,24 @@ namespace UnityEngine
 
         static void Flush() { while (doomed.Count > 0) DestroyNow(doomed.Dequeue()); }
 
+        /// <summary>Every object of the batch gets its OnDisable / OnDestroy before any is gone, as in a scene unload.</summary>
+        static void DestroyNow(params GameObject[] batch)
+        {
+            var all = new List<GameObject>();
+            foreach (GameObject g in batch) Collect(g, all);
+            foreach (GameObject x in all) foreach (Component c in x.components.ToArray()) Teardown(c);
+            foreach (GameObject g in batch)
+            {
+                Transform p = g.transform.parentT;
+                if (p is null) roots.Remove(g); else p.children.Remove(g.transform);
+            }
+            foreach (GameObject x in all) { x.destroyed = true; foreach (Component c in x.components) Kill(c); }
+        }
+
         static void DestroyNow(Object o)
         {
             if (!o) return;
-            if (o is GameObject g)
-            {
-                var all = new List<GameObject>();
-                Collect(g, all);
-                foreach (GameObject x in all) foreach (Component c in x.components.ToArray()) Teardown(c);
-                Transform p = g.transform.parentT;
-                if (p is null) roots.Remove(g); else p.children.Remove(g.transform);
-                foreach (GameObject x in all) { x.destroyed = true; foreach (Component c in x.components) Kill(c); }
-            }
+            if (o is GameObject g) DestroyNow(new[] { g });
             else if (o is Component c)
             {
                 if (c is Transform) return;
