@@ -15,7 +15,7 @@ namespace Play
             var camera = Go("MainCamera", tag: "MainCamera");
             camera.AddComponent<Camera>();
             var listener = camera.AddComponent<AudioListener>();
-            var canvas = Ui("Canvas", null);
+            var canvas = Ui("Canvas", null).At(Screen.width / 2, Screen.height / 2, 0); // a screen-space canvas sits at the screen centre
 
             var top = Ui("PanelTop", canvas);
             var main = Ui("PanelMain", canvas);
