@@ -56,6 +56,7 @@ public class AbilitiesShop : MonoBehaviour
 		foreach (UpgradableAbility ua in upgradableAbilities) {
 			if(ua.ability.level < ua.levelsStart[id])
 				ua.ability.level = ua.levelsStart[id];
+			ua.ability.UpdateLevel();
 		}
 	}
 

@@ -110,9 +110,9 @@ if(MissionManager.Instance.missionMode){
 	}
 	public void Update(){
 		// An ad is shown every 180 s of unscaled real time, but only if the player has taken no
-		// damage in the last 10 s. Because lastAds starts at 0, the first ad can come 180 s after
-		// launch.
-		if(lastAds+180 < Time.realtimeSinceStartup && playerHealth.lastDamage +10 < Time.realtimeSinceStartup){
+		// damage in the last 10 s of game time (Health stamps lastDamage with Time.time). Because
+		// lastAds starts at 0, the first ad can come 180 s after launch.
+		if(lastAds+180 < Time.realtimeSinceStartup && playerHealth.lastDamage +10 < Time.time){
 			ShowAds();
 		}
 	}

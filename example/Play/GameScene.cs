@@ -72,7 +72,7 @@ namespace Play
             Btn("btnRestart", pause).Call(gm, "ButtonRestart");
             Btn("btnMainMenu", pause).Call(gm, "ButtonMainMenu");
             Btn("btnFinishLevel", pause).Call(gm, "Win");
-            Btn("btnNextScene", pause).Call(managers.AddComponent<SceneSwaper>(), "NextScene");
+            Btn("btnNextScene", pause).Call(gm, "ButtonPause", false).Call(managers.AddComponent<SceneSwaper>(), "NextScene");
             var settings = managers.AddComponent<SettingsManager>();
             settings.soundSlider = Ui("SoundSlider", pause).AddComponent<Slider>();
             settings.musicSlider = Ui("MusicSlider", pause).AddComponent<Slider>();
