@@ -51,8 +51,10 @@ public class EatAbility : ActiveAbility {
                 Destroy(food);
                 food = null;
                 animal.animator.SetTrigger("eat");
-                // Eating counts for the Eat task once it has happened at three different feeders.
-                Eated[feaderNumber] = true;
+                // Eating counts for the Eat task once it has happened at three different feeders
+                // (numbered from 1; 0 is no feeder yet).
+                if (feaderNumber > 0)
+                    Eated[feaderNumber] = true;
                 int count = 0;
                 foreach (bool b in Eated)
                 {

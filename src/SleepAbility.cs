@@ -67,7 +67,7 @@ public class SleepAbility : ActiveAbility {
 			if (ability != this && ability.gameObject.activeSelf)
 			{
 				disabledAbilities.Add (ability);
-				ability.gameObject.SetActive (false);
+				ability.AddDeactivator (this);
 			}
 		}
 		UIController.Instance.FadeTo (Color.black, 1);
@@ -86,7 +86,7 @@ public class SleepAbility : ActiveAbility {
 		sleepiness.Regen (sleepinnessRegen);
 		health.Value += health.maxValue / 2;
 		foreach (Ability ability in disabledAbilities) {
-			ability.gameObject.SetActive (true);
+			ability.RemoveDeactivator (this);
 		}
 		RemoveActivator (this);
 	}

@@ -14,10 +14,10 @@ namespace Play
             Go("Water", tag: "water").At(-50, -1, 0).Col(true);
             Go("Home", tag: "Home").At(5, 0, 5).Col(true);
 
-            Creature("Wolf", null, 10, 0, 10, 30, aggressive: true);
+            for (int i = 0; i < 5; i++) Creature("Wolf", null, 10 + 3 * i, 0, 10, 30, aggressive: true);
             Creature("Bear", null, -10, 0, 15, 60, aggressive: true);
             Creature("Bird", null, 0, 5, 25, 20, flies: true);
-            Creature("BossEagle", null, 60, 0, 60, 200, aggressive: true, boss: true);
+            Creature("BossEagle", null, 60, 0, 60, 200, aggressive: true, boss: true, flies: true);
 
             var cage = Go("Cage", tag: "cage").At(-15, 0, -5);
             cage.Col(true);

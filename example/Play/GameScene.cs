@@ -128,6 +128,7 @@ namespace Play
                 Task(TaskType.FeedChild, "Feed Child"), Task(TaskType.flyFromEale, "Escape from an eagle"),
                 Task(TaskType.PoopDog, "Poop on a dog") };
             mm.currentMission = mission;
+            Btn("btnResetMissions", pause).Call(mm, "Reset");
 
             var ads = Go("AdsControl").AddComponent<AdsControl>();
             Btn("btnMap", hud).Call(gm, "ButtonMap", true).Call(ads, "CountMaps");

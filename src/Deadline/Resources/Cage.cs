@@ -4,7 +4,7 @@ namespace Deadline.Resources
 {
 	/// <summary>
 	/// While opening, drains the progress bar that Open filled; once it is empty, the animal inside
-	/// becomes the player's ally and the cage is gone.
+	/// becomes the player's ally and the cage is gone. Leaving before that starts it over.
 	/// </summary>
 	public class Cage : MonoBehaviour
 	{
@@ -16,8 +16,16 @@ namespace Deadline.Resources
 
 		void Update()
 		{
+			// Walking away cancels the opening: its bar goes, and the next one starts full as Open shows it.
 			if (!isOpening)
+			{
+				if (progress < 1f)
+				{
+					progress = 1f;
+					UIController.Instance.progressBar.gameObject.SetActive(false);
+				}
 				return;
+			}
 
 			progress -= Time.deltaTime / openTime;
 			UIController.Instance.progressBar.FillAmount = progress;
