@@ -44,10 +44,19 @@ namespace Play
             if (line.Length == 0 || line.StartsWith("#")) return;
             output.WriteLine("> " + line);
             var w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            string error = w.Length < 2 && w[0] != "show" ? "usage: " + w[0] + " needs arguments" : Do(w);
+            string error;
+            if (System.Array.IndexOf(Commands, w[0]) < 0) error = "unknown command " + w[0];
+            else if (w.Length < 2 && w[0] != "show") error = "usage: " + w[0] + " needs arguments";
+            else
+            {
+                try { error = Do(w); }
+                catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { error = "cannot read the numbers of: " + line; }
+            }
             if (error != null) output.WriteLine(error);
             PlayerPrefs.Save();
         }
+
+        static readonly string[] Commands = { "click", "down", "up", "slide", "axis", "mouse", "enter", "exit", "hit", "wait", "show" };
 
         static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
@@ -104,8 +113,6 @@ namespace Play
                         else Engine.Hit(a, b);
                         break;
                     }
-                default:
-                    return "unknown command " + w[0];
             }
             Engine.Step();
             return null;
