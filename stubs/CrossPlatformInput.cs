@@ -7,7 +7,6 @@ namespace UnityStandardAssets.CrossPlatformInput
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
-        public static float GetAxisRaw(string name) => GetAxis(name);
         public static void SetAxis(string name, float value) => axes[name] = value;
         internal static void Reset() => axes.Clear();
     }

@@ -131,7 +131,6 @@ namespace UnityEngine
         }
         /// <summary>OnCollisionEnter both ways (each side's Collision names the other).</summary>
         public static void Hit(GameObject a, GameObject b) { a.SendMessage("OnCollisionEnter", Collide(a, b)); b.SendMessage("OnCollisionEnter", Collide(b, a)); }
-        public static void Unhit(GameObject a, GameObject b) { a.SendMessage("OnCollisionExit", Collide(a, b)); b.SendMessage("OnCollisionExit", Collide(b, a)); }
 
         static bool Same((GameObject a, GameObject b) p, GameObject a, GameObject b) =>
             ReferenceEquals(p.a, a) && ReferenceEquals(p.b, b) || ReferenceEquals(p.a, b) && ReferenceEquals(p.b, a);
@@ -272,7 +271,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         /// <summary>Unscaled simulated seconds (not the wall clock), so runs repeat exactly.</summary>
         public static float realtimeSinceStartup => (float)real;
-        public static float unscaledTime => (float)real;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 0.02f;

@@ -88,7 +88,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => Engine.FindObject(name);
         public static GameObject FindWithTag(string tag) => Engine.Objects(false).FirstOrDefault(g => g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Objects(false).Where(g => g.tag == tag).ToArray();
     }
 
@@ -121,6 +120,5 @@ namespace UnityEngine
             get => m_Enabled;
             set { if (m_Enabled == value) return; m_Enabled = value; Engine.EnabledChanged(this); }
         }
-        public bool isActiveAndEnabled => m_Enabled && go.activeInHierarchy;
     }
 }

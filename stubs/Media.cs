@@ -4,18 +4,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Records its parameters; Triggers is the history of SetTrigger names, for the host.</summary>
+    /// <summary>Records its parameters.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        [NonSerialized] public List<string> Triggers = new List<string>();
         public void SetBool(string name, bool value) => values[name] = value;
         public bool GetBool(string name) => values.TryGetValue(name, out object v) && v is bool b && b;
         public void SetFloat(string name, float value) => values[name] = value;
         public float GetFloat(string name) => values.TryGetValue(name, out object v) && v is float f ? f : 0;
         public void SetInteger(string name, int value) => values[name] = value;
         public int GetInteger(string name) => values.TryGetValue(name, out object v) && v is int i ? i : 0;
-        public void SetTrigger(string name) { values[name] = true; Triggers.Add(name); }
+        public void SetTrigger(string name) { values[name] = true; }
         public void ResetTrigger(string name) => values[name] = false;
     }
 
@@ -27,8 +26,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 
     public class AudioListener : Behaviour { }
@@ -53,8 +50,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials { get => material == null ? new Material[0] : new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }

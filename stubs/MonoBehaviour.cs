@@ -27,7 +27,6 @@ namespace UnityEngine
             foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.routine == routine) c.done = true;
         }
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }

@@ -43,7 +43,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Found(type).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => Found(typeof(T)).Cast<T>().ToArray();
         static IEnumerable<Object> Found(Type type) =>
             Engine.Objects(false).SelectMany(g => g.components.ToArray()).Where(type.IsInstanceOfType);
     }

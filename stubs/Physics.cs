@@ -4,15 +4,13 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic, useGravity = true;
-        public Vector3 velocity, angularVelocity;
+        public Vector3 velocity;
         public RigidbodyConstraints constraints;
-        public float mass = 1;
     }
 
     public class Collider : Component
     {
         public bool isTrigger, enabled = true;
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
     }
     public class BoxCollider : Collider { }
     public class SphereCollider : Collider { }
@@ -26,7 +24,6 @@ namespace UnityEngine
         public Transform transform;
         public Rigidbody rigidbody;
         public ContactPoint[] contacts;
-        public Vector3 relativeVelocity;
     }
 
     public struct ContactPoint { public Vector3 point, normal; }

@@ -56,8 +56,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (values.Remove(key)) dirty = true; }
-        public static void DeleteAll() { values.Clear(); dirty = true; }
         static void Set(string key, object value) { values[key] = value; dirty = true; }
 
         static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");

@@ -10,7 +10,6 @@ namespace UnityEngine
         public static string streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static bool isPlaying => true;
         public static int loadedLevel => Engine.scene.buildIndex;
-        public static string loadedLevelName => Engine.scene.name;
         public static void LoadLevel(int index) => Engine.RequestLoad(index);
         public static void LoadLevel(string name) => SceneManager.LoadScene(name);
         public static void OpenURL(string url) => Engine.Print("open url: " + url);

@@ -7,8 +7,6 @@ using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     /// <summary>An inspector-wired call: a public method of target by name, with an optional constant argument.</summary>
     [Serializable]
     public class PersistentCall
@@ -33,7 +31,6 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         public List<PersistentCall> calls = new List<PersistentCall>();
-        [NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddPersistentCall(Object target, string methodName) => Add(target, methodName, PersistentCall.Kind.None, null);
         public void AddPersistentCall(Object target, string methodName, int argument) => Add(target, methodName, PersistentCall.Kind.Int, argument.ToString(CultureInfo.InvariantCulture));
@@ -43,13 +40,9 @@ namespace UnityEngine.Events
         void Add(Object target, string methodName, PersistentCall.Kind kind, string argument) =>
             calls.Add(new PersistentCall { target = target, methodName = methodName, kind = kind, argument = argument });
 
-        public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
-
         public void Invoke() => Invoke(null);
 
-        /// <summary>Persistent calls (skipping destroyed targets), then runtime listeners. An argument-less call
+        /// <summary>Persistent calls (skipping destroyed targets). An argument-less call
         /// may go to a one-parameter method with the event's own value (a Slider's).</summary>
         internal void Invoke(object eventValue)
         {
@@ -71,7 +64,6 @@ namespace UnityEngine.Events
                 try { m.Invoke(c.target, BindingFlags.DoNotWrapExceptions, null, args, null); }
                 catch (Exception e) { Engine.Report(e, c.target.GetType().Name + "." + c.methodName); }
             }
-            foreach (UnityAction a in listeners.ToArray()) a();
         }
     }
 }
@@ -120,7 +112,7 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public RectTransform content;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
+        public float horizontalNormalizedPosition;
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -128,8 +120,7 @@ namespace UnityEngine.UI
     {
         public int constraintCount = 2;
         public TextAnchor childAlignment;
-        public Vector2 cellSize = new Vector2(100, 100), spacing;
     }
 
-    public class Outline : Behaviour { public Color effectColor = new Color(0, 0, 0, 0.5f); }
+    public class Outline : Behaviour { }
 }
