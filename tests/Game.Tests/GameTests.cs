@@ -88,10 +88,8 @@ namespace Game.Tests
         [Fact]
         public void BuyingSpendsSavedMoneyOnlyWhenThereIsEnough()
         {
-            using var s = new Session();
-            PlayerPrefs.SetInt("tut", 1);
-            PlayerPrefs.SetInt("scores", 150);
-            s.Do("click btnFree\nwait 0.1\nclick btnShop\nclick btnUpgradeHealth");
+            using var s = Session.Game(false, ("scores", 150));
+            s.Do("click btnShop\nclick btnUpgradeHealth");
             Assert.Equal(50, PlayerPrefs.GetInt("scores"));
             Has(s.Do("click btnUpgradeHealth\nshow"), "text NoMoneyText: Not enough money", "bar BarHealth: 1/4");
             Assert.Equal(50, PlayerPrefs.GetInt("scores"));

@@ -37,11 +37,12 @@ namespace Game.Tests
             Runner = new Runner(prefs, output);
         }
 
-        /// <summary>The game scene, entered from the menu by a player who has seen the tutorial.</summary>
-        public static Session Game(bool missions = false)
+        /// <summary>The game scene, entered from the menu by a player who has seen the tutorial and has these saved values.</summary>
+        public static Session Game(bool missions = false, params (string key, int value)[] saved)
         {
             var session = new Session();
             PlayerPrefs.SetInt("tut", 1);
+            foreach (var (key, value) in saved) PlayerPrefs.SetInt(key, value);
             session.Do((missions ? "click btnMissions" : "click btnFree") + "\nwait 0.1");
             return session;
         }

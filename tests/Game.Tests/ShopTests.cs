@@ -9,11 +9,8 @@ namespace Game.Tests
     {
         static Session Shop(int money, int skin = 0)
         {
-            var s = new Session();
-            PlayerPrefs.SetInt("tut", 1);
-            PlayerPrefs.SetInt("scores", money);
-            PlayerPrefs.SetInt("activeskin", skin);
-            s.Do("click btnFree\nwait 0.1\nclick btnShop\nwait 0.1");
+            var s = Session.Game(false, ("scores", money), ("activeskin", skin));
+            s.Do("click btnShop\nwait 0.1");
             return s;
         }
 

@@ -10,12 +10,7 @@ namespace Game.Tests
         /// <summary>The game in missions mode, the saved task index selecting the current task.</summary>
         static Session Missions(int task, int difficulty = 1)
         {
-            var s = new Session();
-            PlayerPrefs.SetInt("tut", 1);
-            PlayerPrefs.SetInt("difficulty", difficulty);
-            PlayerPrefs.SetInt("Mission_Mission_progress", task);
-            s.Do("click btnMissions\nwait 0.1");
-            return s;
+            return Session.Game(true, ("difficulty", difficulty), ("Mission_Mission_progress", task));
         }
 
         static GameObject Find(string name) => Runner.Find(name);
