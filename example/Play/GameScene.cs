@@ -79,7 +79,7 @@ namespace Play
             settings.music = gm.music;
             settings.soundEffects = sounds;
 
-            shop = Ui("ShopPanel", canvas, false);
+            shop = Ui("ShopPanel", canvas);
             Btn("btnShopClose", shop).Call(gm, "ButtonShop", false);
 
             win = Ui("WinPanel", canvas, false);
@@ -168,12 +168,12 @@ namespace Play
             controller.activeTabSprite = Sprite("tabActive");
             controller.inactiveTabSprite = Sprite("tabInactive");
             var abilitiesTab = Ui("AbilitiesTab", shop);
-            var skinsTab = Ui("SkinsTab", shop);
+            var skinsTab = Ui("SkinsTab", shop, false);
             controller.tabs = new[] {
                 new ShopController.Tab { panel = abilitiesTab, button = Btn("btnTabAbilities", shop).Call(controller, "SelectTab", 0).GetComponent<Image>() },
                 new ShopController.Tab { panel = skinsTab, button = Btn("btnTabSkins", shop).Call(controller, "SelectTab", 1).GetComponent<Image>() } };
 
-            var abilities = gm.gameObject.AddComponent<AbilitiesShop>();
+            var abilities = abilitiesTab.AddComponent<AbilitiesShop>();
             var rows = new List<UpgradableAbility>();
             foreach (var ability in new Ability[] { player.GetComponentInChildren<Health>(true),
                 player.GetComponentInChildren<AttackAbility>(true), player.GetComponentInChildren<Endurance>(true) })

@@ -67,14 +67,21 @@ namespace Game.Tests
             Assert.Equal("skinGolden", s.Get<MeshRenderer>("Model").material.name);
             Assert.Equal(200, PlayerPrefs.GetInt("scores"));
             Assert.Equal(1, PlayerPrefs.GetInt("activeskin"));
+            // The abilities tab follows the skin chosen in the same visit.
+            o = s.Do("click btnTabAbilities\nshow");
+            Assert.Contains("bar BarHealth: 1/4", o);
+            Assert.Contains("text PriceHealth: 200", o);
+            s.Do("click btnUpgradeHealth\nclick btnTabSkins");
+            Assert.Equal(2, PlayerPrefs.GetInt("Ability_Health_level1"));
             Assert.Contains("Not enough money", s.Do("click SkinItem(Clone)#2\nshow"));
-            Assert.Equal(200, PlayerPrefs.GetInt("scores"));
+            Assert.Equal(0, PlayerPrefs.GetInt("scores"));
             Assert.Equal("skinGolden", s.Get<MeshRenderer>("Model").material.name);
             s.Do("click btnNoMoneyClose\nclick SkinItem");
             Assert.Equal("skinBrown", s.Get<MeshRenderer>("Model").material.name);
             Assert.Equal(0, PlayerPrefs.GetInt("activeskin"));
-            s.Do("click SkinItem(Clone)");
-            Assert.Equal(200, PlayerPrefs.GetInt("scores"));
+            Assert.Contains("bar BarHealth: 0/4", s.Do("click btnTabAbilities\nshow"));
+            s.Do("click btnTabSkins\nclick SkinItem(Clone)");
+            Assert.Equal(0, PlayerPrefs.GetInt("scores"));
             s.Restart();
             s.Do("click btnFree\nwait 0.1");
             Assert.Equal("skinGolden", s.Get<MeshRenderer>("Model").material.name);
