@@ -52,8 +52,11 @@ public class AdsControl : MonoBehaviour
         }
         else if (_instance != this)
         {
-            // Later duplicates are disabled, so only the first instance counts.
-            gameObject.SetActive(false);
+            // A reloaded scene's copy, which that scene's buttons call, takes over from the kept
+            // one with its ad clock, so a reload brings no ad early.
+            lastAds = _instance.lastAds;
+            Destroy(_instance.gameObject);
+            _instance = this;
         }
 	}
 	

@@ -124,6 +124,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AdsPacingGoesOnWhenTheGameSceneLoadsAgain()
+        {
+            using var s = Session.Game();
+            Assert.Contains("ad: missiontrigger1", s.Do("wait 181"));
+            Assert.DoesNotContain("missiontrigger1", s.Do("click btnPause\nclick btnRestart\nwait 1"));
+            for (int i = 1; i <= 3; i++)
+            {
+                s.Do("enter Lander Water\nwait 0.1\nclick btnLoseRestart\nwait 0.2");
+                Assert.Equal(i % 3, PlayerPrefs.GetInt("countWinLose"));
+            }
+            s.Do("wait 174\nenter BearTrigger Player\nwait 0.1\nexit BearTrigger Player");
+            Assert.DoesNotContain("missiontrigger1", s.Do("wait 9"));
+            Assert.Contains("ad: missiontrigger1", s.Do("wait 1.5"));
+            s.Do("enter Lander Water\nwait 0.1\nclick btnLoseMainMenu");
+            Assert.Contains("ad: missiontrigger1", s.Do("wait 1.1"));
+        }
+
+        [Fact]
         public void NightMakesThePlayersAttackStronger()
         {
             using var s = Session.Game();
