@@ -106,6 +106,8 @@ public class AgressiveAbility : PassiveAbility
                     
                 }
                 triggerCollider.itemCheckers.Remove(this);
+                // Exits are no longer reported, so the animals counted so far are forgotten.
+                otherAnimals.Clear();
                 }
             }
 

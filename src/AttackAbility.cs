@@ -31,7 +31,7 @@ public class AttackAbility : ActiveAbility
         if (Application.loadedLevel != 0) {
             if (playerAbility) {
                 attackSound = GameObject.Find ("soundPlayerAttack").GetComponent<AudioSource> ();
-            } else if (animal.name != "Bear" || animal.name != "Bear(Clone)" || animal.name != "Wolf" || animal.name != "Wolf(Clone)") {
+            } else if (animal.name != "Bear" && animal.name != "Bear(Clone)" && animal.name != "Wolf" && animal.name != "Wolf(Clone)") {
                 attackSound = GameObject.Find ("soundPlayerAttack").GetComponent<AudioSource> ();
             }
         }
@@ -47,7 +47,8 @@ public class AttackAbility : ActiveAbility
     /// </summary>
     public void Act()
     {
-        foreach (GameObject attackedObject in trigger.collidedObjects)
+        // A copy is walked, since a killed animal is removed from the trigger's list.
+        foreach (GameObject attackedObject in trigger.collidedObjects.ToArray())
         {
                 Animal attackedAnimal = attackedObject.GetComponent<Animal>();
                 if (attackedAnimal != null) {

@@ -45,11 +45,13 @@ public class EatAbility : ActiveAbility {
                     satietyValue = 10f;
                 }
 
-                // Unchecking before Destroy lets another food item still in the trigger become the
-                // next target.
-                UncheckItem(food);
-                Destroy(food);
+                // The eaten item leaves the trigger's list before the unchecking, so another food
+                // item still in the trigger becomes the next target and the eaten one is destroyed.
+                GameObject eaten = food;
                 food = null;
+                trigger.collidedObjects.Remove(eaten);
+                UncheckItem(eaten);
+                Destroy(eaten);
                 animal.animator.SetTrigger("eat");
                 // Eating counts for the Eat task once it has happened at three different feeders
                 // (numbered from 1; 0 is no feeder yet).

@@ -123,7 +123,7 @@ public class GrabAbility:ActiveAbility
             if (foodInMouth.GetComponent<Rigidbody>())
                 foodInMouth.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
             
-			attackAbility.RemoveDeactivator(foodInMouth);
+			attackAbility.RemoveDeactivator(this);
 			foodInMouth = null;
 						
 			// Picks the next grabbable object still in reach and stops at the first one CheckItem
@@ -264,7 +264,7 @@ public class GrabAbility:ActiveAbility
 	        if (animal != null)
 	        {
 	            ChildAbility childAbility = animal.GetAbility<ChildAbility>();
-	            if (childAbility != null)
+	            if (childAbility != null && childs != null)
 	            {
 	                childs.Remove(childAbility);
 	            }
@@ -276,7 +276,8 @@ public class GrabAbility:ActiveAbility
 	    // the rest of the objects in reach are rescanned.
 	    if (RemoveActivator(item))
         {
-            if (food == null || food.GetComponentInChildren<Collider>() == null)
+            // A target held in the mouth stays a trigger and stays the target.
+            if (food == null || food == foodInMouth || food.GetComponentInChildren<Collider>() == null)
             {
                 return;
             }

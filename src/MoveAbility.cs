@@ -17,6 +17,7 @@ public class MoveAbility : PassiveAbility {
 	public float maxMoveBackSpeed = 0.3f;
 	private float timeInFlight;
 	private float glideTime = 0;
+	private float glideStopEnd;
 	private Rigidbody rb;
 	public bool forward;
 	public float delay;
@@ -53,11 +54,11 @@ public class MoveAbility : PassiveAbility {
 		if (forward) {
 			MoveForward();
 			// Every 5 seconds of forward movement, the glide timer resets and the glide flag is
-			// cleared.
+			// cleared for a random one or two seconds.
 			if(glideTime>=5){
 				glideTime=0;
 				StartCoroutine(StopGlide(Random.Range(1,3)));
-			} else {
+			} else if(Time.time >= glideStopEnd) {
 				animal.animator.SetBool("glide", true);
 				glideTime+=Time.deltaTime;
 			}
@@ -67,6 +68,7 @@ public class MoveAbility : PassiveAbility {
 	}
 	
 	IEnumerator StopGlide(int p){
+		glideStopEnd = Time.time + p;
 		animal.animator.SetBool("glide", false);
 		yield return new WaitForSeconds(p);
 	}

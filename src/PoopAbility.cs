@@ -99,8 +99,8 @@ public class PoopAbility : ActiveAbility
 
         popItSelf.SetActive(true);
 
-        // This multiplies the current scale, so the scale grows with every drop.
-        popItSelf.transform.localScale *= (1 + popRad);
+        // Set from the unit scale that PopCrush restores, so every drop matches the level.
+        popItSelf.transform.localScale = Vector3.one * (1 + popRad);
 
         yield return new WaitForSeconds(1f);
         // After one second of scaled time, normal speed and the main camera come back.

@@ -57,7 +57,8 @@ public class SprintAbility : PassiveAbility {
 		// Runs every tick, so an empty stat turns sprint off and locks the button even when not
 		// sprinting.
 		if (endurance.Value <= 0) {
-			button.interactable = false;
+			if (button)
+				button.interactable = false;
 			Disable ();
 		}
 		else if (button) {

@@ -39,9 +39,9 @@ public class SuperAttackAbility : ActiveAbility {
 			superAttackSound.Play ();
 			animal.animator.SetTrigger ("attack");
 			foreach (GameObject anotherObject in triggerCollider.collidedObjects) {
-				// The first null entry ends the whole loop, so later targets take no damage.
+				// A null entry (a destroyed object) is skipped, so later targets still take damage.
 				if (anotherObject == null)
-					return;
+					continue;
 				Animal anotherAnimal = anotherObject.GetComponent<Animal> ();
 				if (anotherAnimal != null && anotherAnimal.side != animal.side) {
 					Health health = anotherAnimal.GetAbility<Health> ();

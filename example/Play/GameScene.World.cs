@@ -88,7 +88,9 @@ namespace Play
             Ability<PathFindAbility>(name + "PathFind", go);
             var hp = Ability<Health>(name + "Health", go);
             hp.maxValue = health;
-            Ability<AttackAbility>(name + "Attack", go).trigger = ptc;
+            var attack = Ability<AttackAbility>(name + "Attack", go);
+            attack.trigger = ptc;
+            attack.attackSound = go.AddComponent<AudioSource>(); // a bear's or wolf's own; the others take the player's
             if (aggressive)
             {
                 Ability<PeacefulAbility>(name + "Peaceful", go);

@@ -189,7 +189,8 @@ namespace Game.Tests
             s.Do("wait 185\nenter PlayerTrigger Bear\nclick btnAttack");
             var bear = s.Get<Health>("BearHealth");
             Assert.Equal(45f, bear.Value);
-            s.Do("enter PlayerTrigger Wolf\nclick btnSuperAttack");
+            // a wolf that drowned while in reach leaves an empty entry: the one after it is still hit
+            s.Do("enter PlayerTrigger Wolf#2\nenter PlayerTrigger Wolf\nenter WolfTrigger#2 Water\nclick btnSuperAttack");
             Assert.Equal((20f, 5f), (bear.Value, s.Get<Health>("WolfHealth").Value));
             s.Do("exit PlayerTrigger Bear\nclick btnAttack");
             Assert.Contains("text MoneyText: 50", s.Do("show"));

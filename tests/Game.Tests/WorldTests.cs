@@ -92,7 +92,10 @@ namespace Game.Tests
         public void EatingAwayFromFeedersOrTwiceAtOneDoesNotCountTheEatTask()
         {
             using var s = Missions(2);
-            s.Do("enter PlayerTrigger Fish1\nclick btnEat\nenter Feeder1 Player\nenter PlayerTrigger Fish2\nclick btnEat\nexit Feeder1 Player");
+            // of two fish in reach the latest is eaten and the other one stays the next target
+            s.Do("enter PlayerTrigger Fish1\nenter PlayerTrigger Fish2\nclick btnEat");
+            Assert.Equal((true, false), (Find("Fish1") != null, Find("Fish2") != null));
+            s.Do("enter Feeder1 Player\nclick btnEat\nexit Feeder1 Player");
             s.Do("enter Feeder2 Player\n" + KillWolf + "click btnEat\n" + KillWolf + "click btnEat");
             Assert.Contains("MissionText: Eat at three feeders", s.Do("show"));
             Assert.Equal(2, Mission.Instance.currentTask);
@@ -142,6 +145,8 @@ namespace Game.Tests
             s.Do("enter PlayerTrigger Branch1\nclick btnGrab\nwait 0.1");
             Assert.Same(s.Get<GrabAbility>("Grab").mouth, Find("Branch1").transform.parent);
             Assert.True(Find("Arrow").transform.forward.x > 0.9f); // Looker: at NestPlace1, the nearest
+            s.Do("enter PlayerTrigger Branch2\nexit PlayerTrigger Branch2"); // passing another branch, the held one stays a trigger
+            Assert.True(Find("Branch1").GetComponent<Collider>().isTrigger);
             s.Do("click btnGrab");
             Assert.Equal("NestPlace1", Find("Nest").transform.parent.gameObject.name);
             Assert.Null(Find("NestPlace2"));
