@@ -121,6 +121,7 @@ public class AbilitiesShop : MonoBehaviour
 				ua.priceText.gameObject.SetActive(false);
 			} else {
 				ua.buyButton.SetActive(true);
+				ua.priceText.gameObject.SetActive(true);
 				ua.priceText.text = ua.levelsPrices[ability.level].ToString();
 			}
 		}

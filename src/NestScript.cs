@@ -172,12 +172,14 @@ using UnityEngine.UI;
             arrow.SetActive(false);
             Destroy (hatchingChichens);
             Mission.Progress(TaskType.FeedChild, 1);
-            // Clearing the references afterwards lets the next Build start from an empty nest.
+            // Clearing the references and counts afterwards lets the next Build start from an empty nest.
             Destroy (nest);//destroy gameObject
 			bar.gameObject.SetActive (false);
 			myControl.EnableAll ();
 			hatchingChichens = null;
 			nest = null;
+			branches = 0;
+			feedCount = 5;
 		}
 
 		IEnumerator ThingsToDo()
@@ -195,12 +197,15 @@ using UnityEngine.UI;
 				foodTimer -= Time.deltaTime;
 				bar.FillAmount = foodTimer / (timeToHatch);
 
-                // When time runs out the chicks are removed, but isHatching stays true, so this
-                // branch keeps running each frame.
+                // When time runs out the chicks are removed and hatching ends, so the nest can be
+                // built again from the first stick.
                 if (foodTimer <= 0)
                 {
                     bar.gameObject.SetActive(false);
                     Destroy(hatchingChichens);
+                    isHatching = false;
+                    branches = 0;
+                    feedCount = 5;
                 }
 
 

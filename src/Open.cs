@@ -40,8 +40,9 @@ public class Open : ActiveAbility {
 		
 		if (item.CompareTag ("cage")) {
 			RemoveActivator (item);
-			openingCage.isOpening = false;
-			openingCage = null;
+			item.GetComponent<Cage> ().isOpening = false;
+			// Another cage still in reach stays the one to open.
+			openingCage = activators.Count > 0 ? ((GameObject)activators [0]).GetComponent<Cage> () : null;
 		}
 	}
 }

@@ -68,8 +68,8 @@ public class ScrollViewHelper : MonoBehaviour {
 
     IEnumerator MoveScrollCoroutine()
     {
-        // Halves the gap each frame and ends only when the position equals the target exactly.
-        while (scrollRect.horizontalNormalizedPosition != scrollTarget)
+        // Halves the gap each frame and ends once the position is within 0.001 of the target.
+        while (Mathf.Abs(scrollRect.horizontalNormalizedPosition - scrollTarget) > 0.001f)
         {
             scrollRect.horizontalNormalizedPosition = Mathf.Lerp(scrollRect.horizontalNormalizedPosition, scrollTarget, 0.5f);
             yield return 0;

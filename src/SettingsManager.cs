@@ -6,8 +6,8 @@ public class SettingsManager : MonoBehaviour {
 
     public static SettingsManager Instance {
         get {
-            // When no manager exists in the scene, a new object is created; its sliders are then
-            // unset, and Awake reads them.
+            // When no manager exists in the scene, a new object is created; its sliders and sources
+            // are then unset, so Awake and Update skip them and keep the saved volumes.
             if (instance == null) {
                 instance = FindObjectOfType<SettingsManager>();
 
@@ -39,17 +39,18 @@ public class SettingsManager : MonoBehaviour {
 	void Update ()
 	{
 	    // Sliders are the source of truth, and their values are written to prefs every frame.
-	    soundVolume = soundSlider.value;
-	    musicVolume = musicSlider.value;
+	    if (soundSlider) soundVolume = soundSlider.value;
+	    if (musicSlider) musicVolume = musicSlider.value;
 
 	    PlayerPrefs.SetFloat("soundVolume", soundVolume);
 	    PlayerPrefs.SetFloat("musicVolume", musicVolume);
 
+	    if (soundEffects != null)
 	    foreach (AudioSource soundEffect in soundEffects)
 	    {
 	        soundEffect.volume = soundVolume;
 	    }
-	    music.volume = musicVolume;
+	    if (music) music.volume = musicVolume;
 	}
 
     void LoadPlayerPrefs()
@@ -58,8 +59,8 @@ public class SettingsManager : MonoBehaviour {
         soundVolume = PlayerPrefs.GetFloat("soundVolume", 1f);
         musicVolume = PlayerPrefs.GetFloat("musicVolume", 1f);
 
-        soundSlider.value = soundVolume;
-        musicSlider.value = musicVolume;
+        if (soundSlider) soundSlider.value = soundVolume;
+        if (musicSlider) musicSlider.value = musicVolume;
 
         
     }

@@ -34,6 +34,7 @@ public class SkinsShop : MonoBehaviour
 		Transform parent = templateSkin.transform.parent;
 		templateSkin.skin = skins[0];
 		templateSkin.price = customize.customizable[0].price;
+		templateSkin.customizable = customize.customizable[0];
 		skinsItems = new Deadline.Shop.SkinShopItem[customize.customizable.Length];
 		skinsItems[0] = templateSkin;
 		for (int i = 1; i < customize.customizable.Length; i++ ) {
@@ -83,13 +84,14 @@ public class SkinsShop : MonoBehaviour
 				}
 			}
         }
-        // All labels reset first, so only the clicked item reads "Selected".
+        // All labels reset first, so only the selected item reads "Selected", and a failed purchase
+        // leaves the label on the skin still in use.
         foreach (Deadline.Shop.SkinShopItem skinsItem in skinsItems)
         {
             skinsItem.stateText.text = "Select";
         }
 
-        skinsItems[index].stateText.text = "Selected";
+        skinsItems[selectedSkin].stateText.text = "Selected";
 
 		// AbilitiesShop reads this value as its skin id.
 		PlayerPrefs.SetInt ("activeskin", selectedSkin);

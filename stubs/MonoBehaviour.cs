@@ -37,6 +37,12 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+    }
+
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
@@ -50,7 +56,8 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; stack.Push(routine); }
 
         /// <summary>Whether the last yielded wait is over (null / numbers: one frame).</summary>
-        internal bool Ready => wait is WaitForSeconds ? Time.Reached(until) : !(wait is Coroutine c) || c.done;
+        internal bool Ready => wait is WaitForSeconds ? Time.Reached(until)
+            : wait is WaitForSecondsRealtime ? Time.real + 1e-6 >= until : !(wait is Coroutine c) || c.done;
 
         internal void Resume()
         {
@@ -64,6 +71,7 @@ namespace UnityEngine
                     if (e.Current is IEnumerator nested) { stack.Push(nested); continue; }
                     wait = e.Current;
                     if (wait is WaitForSeconds w) until = Time.now + w.seconds;
+                    if (wait is WaitForSecondsRealtime r) until = Time.real + r.seconds;
                     return;
                 }
             }

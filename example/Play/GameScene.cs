@@ -213,7 +213,6 @@ namespace Play
             t.skinImage = Img("SkinImage", item.gameObject);
             t.selectedOutline = item.gameObject.AddComponent<Outline>();
             t.shop = skins;
-            t.customizable = skins.customize.customizable[0];
             skins.templateSkin = t;
         }
 

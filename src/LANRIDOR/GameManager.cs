@@ -294,7 +294,7 @@ public class GameManager : MonoBehaviour {
       Color color = Color.white;
    
       infoText.color = color;
-      yield return new WaitForSeconds(3);
+      yield return new WaitForSecondsRealtime(3);
       float time = Time.realtimeSinceStartup;
       // Alpha falls from 1 to 0 over one real second after a 3 second hold, so it still fades
       // while paused.

@@ -16,10 +16,13 @@ public class SimpleSwipe : MonoBehaviour {
 	public bool isOn = true;
 
 	/// <summary>
-	/// Turning off clears the stored positions and deltas so no old movement carries over.
+	/// Turning off clears the stored positions and deltas, and either call stops sampling, so no old
+	/// movement carries over.
 	/// </summary>
 	public void SetIsOn(bool b) {
 		isOn = b;
+		// Sampling starts again only with the next press.
+		this.b = false;
 		if (!isOn) {
 			mouseCurrX = 0;
 			mousePrevX = 0;

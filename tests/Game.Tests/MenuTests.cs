@@ -2,6 +2,7 @@ using System;
 using LANRIDOR;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -175,6 +176,11 @@ namespace Game.Tests
             Assert.Contains("scroll ItemsScroll: 0.25", s.Do("click btnScrollRight\nwait 0.5\nshow"));
             Assert.Contains("scroll ItemsScroll: 1.00", s.Do("click btnScrollRight\nclick btnScrollRight\nclick btnScrollRight\nclick btnScrollRight\nwait 1\nshow"));
             Assert.Contains("scroll ItemsScroll: 0.75", s.Do("click btnScrollLeft\nwait 0.5\nshow"));
+            // gliding back to the start ends, so the player's own drag afterwards stays
+            var items = s.Get<ScrollRect>("ItemsScroll");
+            s.Do("click btnScrollLeft\nclick btnScrollLeft\nclick btnScrollLeft\nwait 1");
+            items.horizontalNormalizedPosition = 0.5f;
+            Assert.Contains("scroll ItemsScroll: 0.50", s.Do("wait 0.5\nshow"));
         }
     }
 }

@@ -73,7 +73,9 @@ namespace Game.Tests
             Assert.Contains("text PriceHealth: 200", o);
             s.Do("click btnUpgradeHealth\nclick btnTabSkins");
             Assert.Equal(2, PlayerPrefs.GetInt("Ability_Health_level1"));
-            Assert.Contains("Not enough money", s.Do("click SkinItem(Clone)#2\nshow"));
+            o = s.Do("click SkinItem(Clone)#2\nshow");
+            Assert.Contains("Not enough money", o);
+            Assert.Contains("text SkinState: Selected", o); // the failed purchase leaves the label on the skin in use
             Assert.Equal(0, PlayerPrefs.GetInt("scores"));
             Assert.Equal("skinGolden", s.Get<MeshRenderer>("Model").material.name);
             s.Do("click btnNoMoneyClose\nclick SkinItem");

@@ -160,6 +160,8 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) s.Do(KillWolf + "click btnGrab\nclick btnGrab");
             o = s.Do("wait 0.1\nshow");
             Assert.Equal(3, Engine.Objects(false).Count(g => g.name == "AdultBird(Clone)"));
+            var nest = s.Get<NestScript>("NestPlace1");
+            Assert.Equal((0, 5), (nest.branches, nest.feedCount)); // the next stick starts a new nest
             Assert.Null(Find("Chicks(Clone)"));
             Assert.Null(Find("Female"));
             Assert.NotNull(Find("NestPlace2"));
@@ -188,6 +190,8 @@ namespace Game.Tests
             var o = s.Do("show");
             Assert.Null(Find("Chicks(Clone)"));
             Assert.DoesNotContain("ChildBar", o);
+            var nest = s.Get<NestScript>("NestPlace1");
+            Assert.Equal((false, 0), (nest.isHatching, nest.branches)); // hatching ended: the nest is built again from the first stick
         }
 
         [Fact]
