@@ -285,7 +285,7 @@ namespace UnityEngine
         }
         internal static void Reset() { now = real = 0; deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
         /// <summary>Whether scaled time has reached t (within a microsecond).</summary>
-        internal static bool Reached(double t) => now + 1e-6 >= t;
+        internal static bool Reached(double t, bool realtime = false) => (realtime ? real : now) + 1e-6 >= t;
     }
 
     public static class Input

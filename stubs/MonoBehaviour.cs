@@ -56,8 +56,8 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; stack.Push(routine); }
 
         /// <summary>Whether the last yielded wait is over (null / numbers: one frame).</summary>
-        internal bool Ready => wait is WaitForSeconds ? Time.Reached(until)
-            : wait is WaitForSecondsRealtime ? Time.real + 1e-6 >= until : !(wait is Coroutine c) || c.done;
+        internal bool Ready => wait is WaitForSeconds || wait is WaitForSecondsRealtime ? Time.Reached(until, wait is WaitForSecondsRealtime)
+            : !(wait is Coroutine c) || c.done;
 
         internal void Resume()
         {
