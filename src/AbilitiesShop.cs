@@ -86,7 +86,7 @@ public class AbilitiesShop : MonoBehaviour
 					ability.level++;
 					ability.UpdateLevel ();
 					GBNHZshow.Instance.Show ("upgrade");
-					StatAbility stat = (ability as StatAbility);
+					StatAbility stat = ability as StatAbility;
 					if (stat != null) {
 						stat.UpdateToMaxValue ();
 					}

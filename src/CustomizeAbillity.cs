@@ -62,7 +62,7 @@ public class CustomizeAbillity : Ability{
                     {
                         // The copy takes startModel's pose, parent and local scale and then
                         // replaces it, so later material swaps hit the new copy.
-                        GameObject newGO = (GameObject)(Instantiate(customizable[selected].model, startModel.transform.position, startModel.transform.rotation));
+                        GameObject newGO = Instantiate(customizable[selected].model, startModel.transform.position, startModel.transform.rotation);
                         newGO.transform.parent = startModel.transform.parent;
                         newGO.transform.localScale = startModel.transform.localScale;
                         Destroy(startModel);

@@ -64,7 +64,7 @@ public class Lander:PassiveAbility
 		if(activeCat == null)
 		{
 			// The integer Random.Range excludes 4, so points needs at least four entries.
-			activeCat = Instantiate(cat, points[Random.Range(0,4)].position, Quaternion.identity) as GameObject;
+			activeCat = Instantiate(cat, points[Random.Range(0,4)].position, Quaternion.identity);
 		}
 	}
 

@@ -79,7 +79,7 @@ public class PoopAbility : ActiveAbility
 
         if (bar)
         {
-            bar.FillAmount = (float)poopCurrent / (float)poopMax;
+            bar.FillAmount = (float)poopCurrent / poopMax;
         }
 
         if (animal.rb.isKinematic)

@@ -39,7 +39,7 @@ public class SkinsShop : MonoBehaviour
 		skinsItems[0] = templateSkin;
 		for (int i = 1; i < customize.customizable.Length; i++ ) {
 			Customizable c = customize.customizable[i];
-			skinsItems[i] = (Deadline.Shop.SkinShopItem)Instantiate(templateSkin);
+			skinsItems[i] = Instantiate(templateSkin);
 			// Passing false keeps the clone's local layout under the shared parent.
 			skinsItems[i].transform.SetParent(parent, false);
 			skinsItems[i].transform.localScale = templateSkin.transform.localScale;

@@ -174,7 +174,7 @@ namespace LANRIDOR
 				levelButtons = new LevelButton[LevelMax];
 				levelButtons[0] = levelButton.GetComponent<LevelButton>();
 				for (int i = 2; i <= LevelMax; i++) {
-					GameObject clone = Instantiate(levelButton) as GameObject;
+					GameObject clone = Instantiate(levelButton);
 					clone.transform.SetParent(panelLevel.transform, false);
 					clone.name = "btnLevel" + i.ToString();
 					clone.GetComponent<LevelButton>().levelNumber = i;
@@ -187,7 +187,7 @@ namespace LANRIDOR
 
 			if (LevelMax <= 4) {
 				// Если меньше или равно 4-м
-				panelLevel.transform.position = panelLevel.transform.position + new Vector3(0, (int)(Screen.width / 10), 0);
+				panelLevel.transform.position = panelLevel.transform.position + new Vector3(0, Screen.width / 10, 0);
 				panelLevel.constraintCount = 1;
 				panelLevel.childAlignment = TextAnchor.MiddleCenter;
 				panelLevelSwipe.enabled = false;
