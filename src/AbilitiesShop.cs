@@ -39,7 +39,6 @@ public class AbilitiesShop : MonoBehaviour
 		id = PlayerPrefs.GetInt("activeskin", 0);
 
 		foreach (UpgradableAbility ua in upgradableAbilities) {
-				string tst = ua.ability.GetType().ToString();
 				ua.ability.level = PlayerPrefs.GetInt("Ability_" + ua.ability.GetType().FullName + "_level"+id );
 				ua.ability.UpdateLevel();
 		}

@@ -59,7 +59,7 @@ public class Mission : MonoBehaviour {
                 t = GamePointsManager.Instance.bossSpawns.RandomItem();
             }
             spawns.Add(t);
-            var boss = Instantiate(GamePrefabs.Instance.bosses.RandomItem(), 
+            Instantiate(GamePrefabs.Instance.bosses.RandomItem(), 
                 t.position, Quaternion.identity);
         }
     }

@@ -268,7 +268,6 @@ public class GameManager : MonoBehaviour {
       // Real time is used so the wait still runs while timeScale is 0.
       float time = Time.realtimeSinceStartup + duration;
       while (time > Time.realtimeSinceStartup) {
-          float progress = duration - time + Time.realtimeSinceStartup;
           yield return 0;
       }
     }
