@@ -75,10 +75,10 @@ public class SleepAbility : ActiveAbility {
 		// Time is frozen, so the wait below uses realtimeSinceStartup; WaitForSeconds would never
 		// finish at timeScale 0.
 		Time.timeScale = 0;
-		UIController.Instance.ShowProgressBar (sleepSprite, 0, 1, 5, true);
+		UIController.Instance.ShowProgressBar (sleepSprite, 0, 1, sleepTime, true);
 		float startTime = Time.realtimeSinceStartup;
-		// Five seconds of progress bar plus one extra second, all in real time.
-		while (startTime + 5 + 1 > Time.realtimeSinceStartup) {
+		// sleepTime seconds of progress bar plus one extra second, all in real time.
+		while (startTime + sleepTime + 1 > Time.realtimeSinceStartup) {
 			yield return 0;
 		}
 		Time.timeScale = 1;
