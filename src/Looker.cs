@@ -4,18 +4,18 @@ public class Looker : MonoBehaviour
 {
     public Transform[] nestPlaces;
 
-    private GameObject[] pp;
+    private GameObject[] nestPlaceObjects;
     // Use this for initialization
     void Start()
     {
         // The tag list is taken only once at start, so nest places created later are never looked
         // at.
-        pp = GameObject.FindGameObjectsWithTag("nestPlace");
-        nestPlaces = new Transform[pp.Length];
+        nestPlaceObjects = GameObject.FindGameObjectsWithTag("nestPlace");
+        nestPlaces = new Transform[nestPlaceObjects.Length];
 
-        for (int i = 0; i < pp.Length; i++)
+        for (int i = 0; i < nestPlaceObjects.Length; i++)
         {
-            nestPlaces[i] = pp[i].transform;
+            nestPlaces[i] = nestPlaceObjects[i].transform;
         }
     }
 
@@ -25,15 +25,15 @@ public class Looker : MonoBehaviour
         // This starts with a huge distance so the first active nest always wins. The object faces
         // the nearest active nest, and keeps its last facing when none is active.
         float d = 1e12f;
-        foreach (GameObject gl in pp)
+        foreach (GameObject nestPlace in nestPlaceObjects)
         {
-            if (gl != null && gl.activeInHierarchy)
+            if (nestPlace != null && nestPlace.activeInHierarchy)
             {
-                Vector3 v = Player.Instance.transform.position - gl.transform.position;
+                Vector3 v = Player.Instance.transform.position - nestPlace.transform.position;
                 if (v.magnitude < d)
                 {
-                    d = (Player.Instance.transform.position - gl.transform.position).magnitude;
-                    transform.LookAt(gl.transform);
+                    d = (Player.Instance.transform.position - nestPlace.transform.position).magnitude;
+                    transform.LookAt(nestPlace.transform);
                 }
             }
         }

@@ -11,8 +11,8 @@ public class SimpleSwipe : MonoBehaviour {
 	private float mousePrevX;
 	private float mouseCurrY;
 	private float mousePrevY;
-	private bool b;
-	private float dt;
+	private bool sampling;
+	private float samplingTime;
 	public bool isOn = true;
 
 	/// <summary>
@@ -22,7 +22,7 @@ public class SimpleSwipe : MonoBehaviour {
 	public void SetIsOn(bool b) {
 		isOn = b;
 		// Sampling starts again only with the next press.
-		this.b = false;
+		sampling = false;
 		if (!isOn) {
 			mouseCurrX = 0;
 			mousePrevX = 0;
@@ -37,8 +37,8 @@ public class SimpleSwipe : MonoBehaviour {
 		if ( isOn ) {
 			if (Input.GetMouseButtonDown(0)) {
 				// Sampling stays active for up to 1000 seconds after a press.
-				dt = 1000;
-				b = true;
+				samplingTime = 1000;
+				sampling = true;
 				dy = 0;
 				mouseCurrX = Input.mousePosition.x;
 				mousePrevX = mouseCurrX;
@@ -51,16 +51,16 @@ public class SimpleSwipe : MonoBehaviour {
 				dy = 0;
 				dx = 0;
 			}
-			if (dt < 0) {
-				dt = 0;
-				b = false;
+			if (samplingTime < 0) {
+				samplingTime = 0;
+				sampling = false;
 			} else {
 				if (isUnscaledDeltaTime) {
-					dt -= Time.unscaledDeltaTime;
+					samplingTime -= Time.unscaledDeltaTime;
 				} else {
-					dt -= Time.deltaTime;
+					samplingTime -= Time.deltaTime;
 				}
-				if (b) {
+				if (sampling) {
 					mousePrevX = mouseCurrX;
 					mouseCurrX = Input.mousePosition.x;
 					dx = mouseCurrX - mousePrevX;
