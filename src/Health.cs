@@ -7,7 +7,7 @@ using System.Collections;
 public class Health : StatAbility
 {
 	private Coroutine damageFadeCoroutine;
-	private Coroutine fever;
+	private Coroutine particlesCoroutine;
 	private GetAllysAbility getAllysAbility;
 	
 	private AudioSource getHit;
@@ -53,7 +53,7 @@ public class Health : StatAbility
 		if (hitParticles) {
 			hitParticles.SetActive(false);
 		}
-		if(fever!=null) StopCoroutine(fever);
+		if(particlesCoroutine!=null) StopCoroutine(particlesCoroutine);
 	}
 	
 	public bool ApplyDamage(float damage, bool isAttack) {
@@ -78,8 +78,8 @@ public class Health : StatAbility
 			lastDamage = Time.time;
 			// Restarting both coroutines makes every hit reset the 1 s particles and the 0.3 s
 			// screen flash.
-			if(fever!=null) StopCoroutine(fever);
-			fever =StartCoroutine(ParticlesCorutine());
+			if(particlesCoroutine!=null) StopCoroutine(particlesCoroutine);
+			particlesCoroutine =StartCoroutine(ParticlesCorutine());
 			if (damageFadeCoroutine != null) StopCoroutine(damageFadeCoroutine);
 			damageFadeCoroutine = StartCoroutine(DamageFadeCoroutine());
 		}

@@ -160,7 +160,7 @@ using UnityEngine.UI;
 		/// </summary>
 		void Hatch() 
 		{
-			StartCoroutine (ThingsToDo ());
+			StartCoroutine (BirthParticlesCoroutine ());
 			for (int i = 0; i < 3; i++) 
 			{
 				GameObject t = Instantiate (adultPigeon, Vector3.zero, Quaternion.identity);
@@ -182,7 +182,7 @@ using UnityEngine.UI;
 			feedCount = 5;
 		}
 
-		IEnumerator ThingsToDo()
+		IEnumerator BirthParticlesCoroutine()
 		{
 			birthPart.SetActive (true);
 			yield return new WaitForSeconds (3f);

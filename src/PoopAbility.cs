@@ -24,7 +24,7 @@ public class PoopAbility : ActiveAbility
     {
         base.Act();
 
-        // The blast radius follows the ability level, and daPopoAction scales the drop by 1 +
+        // The blast radius follows the ability level, and PoopDropCoroutine scales the drop by 1 +
         // popRad.
         popRad = level;
 
@@ -55,7 +55,7 @@ public class PoopAbility : ActiveAbility
                 poopCurrent = 0;
                 ClearActivators();
             }
-            StartCoroutine(daPopoAction());
+            StartCoroutine(PoopDropCoroutine());
             if (poopCurrent == 0)
             {
                 button.gameObject.SetActive(false);
@@ -90,7 +90,7 @@ public class PoopAbility : ActiveAbility
         }
     }
 
-    private IEnumerator daPopoAction()
+    private IEnumerator PoopDropCoroutine()
     {
         
         PopPatricles.transform.parent = null;
