@@ -67,10 +67,10 @@ public class MoveAbility : PassiveAbility {
 		}
 	}
 	
-	IEnumerator StopGlide(int p){
-		glideStopEnd = Time.time + p;
+	IEnumerator StopGlide(int seconds){
+		glideStopEnd = Time.time + seconds;
 		animal.animator.SetBool("glide", false);
-		yield return new WaitForSeconds(p);
+		yield return new WaitForSeconds(seconds);
 	}
 	
 	public void SetForward(){
@@ -97,10 +97,10 @@ public class MoveAbility : PassiveAbility {
 		// about (0.71, 0.71).
 		if(moveDirection.magnitude > 1) moveDirection.Normalize();
 		if(!rb.isKinematic){
-			// On the ground, the player moves here only in water or when reversing, at half speed.
-			// Forward ground motion comes from MoveForward.
+			// On the ground, the player moves here at half speed: out of water with any input, in
+			// water only when reversing. The forward hold moves it through MoveForward.
 			if(playerAbility){
-				if(ptc.IsWater()){
+				if(ptc.IsOutOfWater()){
 					animal.transform.Translate(Vector3.forward * moveDirection.y * moveSpeed / 2 * speedMultiplyer * refreshTime);
 					animal.transform.Rotate(Vector3.up * moveDirection.x * rotateSpeed * refreshTime);
 				}else if(moveDirection.y < 0) {

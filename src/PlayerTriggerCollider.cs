@@ -51,9 +51,9 @@ public class PlayerTriggerCollider : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false when any current contact is tagged water, and true otherwise.
+    /// True while no current contact is tagged water.
     /// </summary>
-    public bool IsWater()
+    public bool IsOutOfWater()
     {
         for (int i = 0; i < collidedObjects.Count; i++)
         {
