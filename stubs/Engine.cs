@@ -284,7 +284,7 @@ namespace UnityEngine
             frameCount++;
         }
         internal static void Reset() { now = real = 0; deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
-        /// <summary>Whether scaled time has reached t (within a microsecond).</summary>
+        /// <summary>Whether scaled time, or with realtime the unscaled time, has reached t (within a microsecond).</summary>
         internal static bool Reached(double t, bool realtime = false) => (realtime ? real : now) + 1e-6 >= t;
     }
 
